@@ -31,7 +31,7 @@ public class BombaTutorial : MonoBehaviour {
 	{
 		swipeMessage.SetActive(false);
 		vfxSwipe.SetActive(false);
-		Invoke("TerminaJuego", 1.2f);
+		Invoke("TerminaBombas", 1.2f);
 	}
 	
 	void TerminaBombas()

@@ -97,7 +97,7 @@ public class SpawnBombas : MonoBehaviour {
         if(activeBombas <= 0)
         {
             SoundFXManager.Instance.DesactivarMecha();
-            Invoke("TerminaJuego", 1.2f);
+            Invoke("TerminaBombas", 1.2f);
         }
     }
     
@@ -105,6 +105,7 @@ public class SpawnBombas : MonoBehaviour {
     {
         if (pierde == false)
         {
+            pierde = true;
             UIManager.Instance.PonerBotonPausa();
             foreach (GameObject obj in spawnPoints)
             {
@@ -122,7 +123,6 @@ public class SpawnBombas : MonoBehaviour {
     {
         SoundFXManager.Instance.StopMusic();
         SoundFXManager.Instance.MakiDeath();
-        pierde = true;
         GameManager.Instance.GameOver();
         
     }

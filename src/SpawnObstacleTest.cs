@@ -164,6 +164,7 @@ public class SpawnObstacleTest : MonoBehaviour {
 			arrow.transform.SetParent (objList [i].transform);
 			obstacles.Add (arrow);
 		}
+		StartCoroutine (AcaboTiempo ());
 	}
 
 	IEnumerator AcaboTiempo ()

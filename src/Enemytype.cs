@@ -1,0 +1,5 @@
+public enum Enemytype {
+	Normal,
+	Teleport,
+	Tank
+}
