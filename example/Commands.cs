@@ -36,7 +36,8 @@ public static class Commands
 
 	static GameObject Find (string name)
 	{
-		GameObject g = UnityHost.Find (name);
+		// Clones share their prefab's name: the first active one is meant.
+		GameObject g = UnityHost.Objects.FirstOrDefault (o => o.name == name && o.activeInHierarchy) ?? UnityHost.Find (name);
 		if (g == null) Debug.Log ("no object named " + name);
 		return g;
 	}
@@ -49,9 +50,7 @@ public static class Commands
 		foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour> ())
 			foreach (MethodInfo m in mb.GetType ().GetMethods ().Where (m => m.Name == method && m.GetParameters ().Length == (arg == null ? 0 : 1))) {
 				object[] args = arg == null ? null : new[] { Convert.ChangeType (arg, m.GetParameters () [0].ParameterType, CultureInfo.InvariantCulture) };
-				try { m.Invoke (mb, args); } catch (TargetInvocationException e) {
-					Debug.Log ($"Exception in {mb.GetType ().Name}.{method}: {e.InnerException.GetType ().Name}: {e.InnerException.Message}");
-				}
+				UnityHost.Guard (() => m.Invoke (mb, args), mb.GetType ().Name + "." + method);
 				return;
 			}
 		Debug.Log ("no method " + method + " on " + objectName);
@@ -60,7 +59,7 @@ public static class Commands
 	/// <summary>Presses the Button on the named object, or the list button whose text is the name.</summary>
 	static void Press (string name)
 	{
-		Button b = UnityHost.Find (name)?.GetComponent<Button> ()
+		Button b = Find (name)?.GetComponent<Button> ()
 			?? UnityHost.Objects.Select (g => g.GetComponent<Button> ()).FirstOrDefault (x => x != null && x.gameObject.GetComponentsInChildrenText ().Contains (name));
 		if (b == null) { Debug.Log ("no button " + name); return; }
 		if (!b.gameObject.activeInHierarchy || !b.interactable) { Debug.Log ("button " + name + " can't be pressed now"); return; }
@@ -97,7 +96,7 @@ public static class Commands
 		Debug.Log ($"scene: {UnityHost.SceneName}  time: {Time.time:F1}s  timeScale: {Time.timeScale}");
 		GameObject canvas = UnityHost.Find ("Canvas");
 		if (canvas != null)
-			Debug.Log ("panels: " + string.Join (", ", canvas.transform.Cast<Transform> ().Where (t => t.gameObject.activeSelf && t.childCount > 0).Select (t => t.name)));
+			Debug.Log ("panels: " + string.Join (", ", canvas.transform.Cast<Transform> ().Where (t => t.gameObject.activeSelf && t.GetComponent<Button> () == null && t.GetComponent<Graphic> () == null).Select (t => t.name)));
 		Debug.Log ("texts: " + string.Join (" | ", UnityHost.Objects.Where (g => g.activeInHierarchy).Select (g => g.GetComponent<Text> ())
 			.Where (t => t != null && t.enabled && t.text != "").Select (t => t.name + "=" + t.text)));
 		GameManager gm = GameManager.Instance;

@@ -543,7 +543,7 @@ namespace UnityEngine
 			if (m != null) Guard (() => m.Invoke (mb, other == null ? null : new object[] { other }), mb.GetType ().Name + "." + name);
 		}
 
-		static void Guard (Action a, string where)
+		public static void Guard (Action a, string where)
 		{
 			try { a (); } catch (Exception e) {
 				if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;

@@ -223,7 +223,8 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> listeners = new List<UnityAction> ();
 		public void AddListener (UnityAction call) => listeners.Add (call);
-		public void Invoke () { foreach (UnityAction a in listeners.ToList ()) a (); }
+		/// <summary>Calls each listener; an exception is logged and the next listener still runs.</summary>
+		public void Invoke () { foreach (UnityAction a in listeners.ToList ()) UnityHost.Guard (() => a (), a.Method.DeclaringType?.Name + "." + a.Method.Name); }
 		internal void CopyFrom (UnityEvent other) => listeners = new List<UnityAction> (other.listeners);
 	}
 }
