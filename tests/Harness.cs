@@ -47,10 +47,10 @@ public abstract class Harness : IDisposable
 	}
 
 	/// <summary>Plays the defence: cuts every trooper and Houdini that can be cut, until the condition holds.</summary>
-	protected void Defend (Func<bool> condition, float seconds = 120, bool cutHoudini = true)
+	protected void Defend (Func<bool> condition, float seconds = 120, Func<GameObject, bool> spare = null)
 	{
 		Until (() => {
-			foreach (GameObject g in UnityHost.Objects.Where (g => (g.tag == "Trooper" || g.tag == "Houdini" && cutHoudini) && g.activeInHierarchy && g.GetComponent<BoxCollider> ().enabled).ToList ())
+			foreach (GameObject g in UnityHost.Objects.Where (g => (g.tag == "Trooper" || g.tag == "Houdini") && g.activeInHierarchy && g.GetComponent<BoxCollider> ().enabled && !(spare?.Invoke (g) ?? false)).ToList ())
 				if (g.activeInHierarchy && g.GetComponent<BoxCollider> ().enabled) Run ("swipe " + g.name);
 			return condition ();
 		}, seconds);

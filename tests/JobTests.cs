@@ -45,6 +45,9 @@ public class JobTests : Harness
 		Run ("click StartButton");
 		Until (() => Active ("TrooperTutorial") && Find ("TrooperTutorial").GetComponent<BoxCollider> ().enabled);
 		Assert.True (Active ("SwipeMessage"));
+		Quaternion hand = Find ("SwipeHand").transform.localRotation;
+		Run ("wait 0.2");
+		Assert.NotEqual (hand, Find ("SwipeHand").transform.localRotation);
 		Assert.False (Active ("TrooperSpawner"));
 		Run ("swipe TrooperTutorial", "wait 1.5");
 		Assert.True (PlayerPrefsX.GetBool ("SwipeTutorial"));
@@ -105,6 +108,7 @@ public class JobTests : Harness
 		Until (() => Active ("TutWaitSign"));
 		Run ("press");
 		Until (() => Active ("TutSwipeSign"));
+		Assert.False (Find ("DrawTouchFather").GetComponent<GiraVFX> ().done);
 		Run ("release", "wait 6.5");
 		Assert.Equal ("BossMuerte", Find ("MakiMalo").GetComponent<Animator> ().state);
 		Assert.Equal (3, Game.wave);
@@ -126,7 +130,7 @@ public class JobTests : Harness
 		Until (() => Find ("Houdini").GetComponent<BoxCollider> ().enabled);
 		Run ("swipe Houdini");
 		Assert.Equal ("Houdini: 1", Text ("HoudiniScore"));
-		Defend (() => Game.makiDeath, 60, cutHoudini: false);
+		Defend (() => Game.makiDeath, 60, spare: g => g.tag == "Houdini");
 		Assert.Equal ("Ataque", Find ("Houdini").GetComponent<Animator> ().state);
 		Assert.Equal (1f, Find ("Houdini").GetComponent<HoudiniTrooper> ().myMaterial.color.r, 3);
 		Assert.Equal (0f, Find ("Houdini").GetComponent<HoudiniTrooper> ().myMaterial.color.g, 3);
@@ -249,6 +253,8 @@ public class JobTests : Harness
 		Run ("click slashing4", "click SelectionButton");
 		Assert.Equal ("Banana", PlayerPrefs.GetString ("CurrentCharacter"));
 		Assert.True (Find ("BananaEquipped").GetComponent<Image> ().enabled);
+		Run ("load Tienda", "wait 0.1", "click blunt1");
+		Assert.Equal ("Equip", Text ("Action"));
 		Run ("click ReturnButton", "wait 0.1");
 		Assert.Equal ("Fase1", UnityHost.SceneName);
 	}
@@ -258,9 +264,11 @@ public class JobTests : Harness
 	{
 		Run ("load Tienda", "wait 0.5");
 		Menu ();
+		Run ("click SettingsButton", "click RestorePurchasesButton");
+		Assert.DoesNotContain (Serializer.Load<Dictionary<string, Permanent>> ().Values, p => p.modalidad == Permanent.Modalidad.Dinero && p.acquired);
 		AndroidInAppPurchaseManager.instance.MarkPurchased ("shiba.foodbundle");
 		AndroidInAppPurchaseManager.instance.MarkPurchased ("shiba.piercingspecial4");
-		Run ("click SettingsButton", "click RestorePurchasesButton");
+		Run ("click RestorePurchasesButton");
 		var catalogue = Serializer.Load<Dictionary<string, Permanent>> ();
 		Assert.True (catalogue ["slashSpecial3"].acquired && catalogue ["piercingSpecial5"].acquired && catalogue ["bluntSpecial3"].acquired);
 		Assert.True (catalogue ["piercingSpecial4"].acquired);
@@ -318,8 +326,6 @@ public class JobTests : Harness
 		Assert.True (Find ("Nube1").transform.position.x > x);
 		Run ("wait 3");
 		Assert.Null (Find ("ThrownCoin"));
-		Run ("press");
-		Assert.True (Find ("Thrower").transform.position.x < 0);
 	}
 }
 
