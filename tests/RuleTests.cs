@@ -110,7 +110,7 @@ public class RuleTests : Harness
 	public void TrophiesGoByScore ()
 	{
 		var tiers = new (int score, string material, string[] won)[] {
-			(150, null, new string[0]), (250, "bronce", new[] { "Bronce" }), (450, "plata", new[] { "Bronce", "Plata" }), (900, "oro", new[] { "Bronce", "Oro" }) };
+			(199, null, new string[0]), (200, "bronce", new[] { "Bronce" }), (400, "plata", new[] { "Bronce", "Plata" }), (800, "oro", new[] { "Bronce", "Oro" }) };
 		foreach (var (score, material, won) in tiers) {
 			UnityHost.Reset ();
 			Menu ();
