@@ -157,6 +157,11 @@ public static class Scenes
 			tr.cuboHielo = Go ("CuboHielo", t, null, false); tr.takoyaki = Go ("Takoyaki", t, null, false);
 			tr.pescado = Go ("Pescado", t, null, false); tr.tempura = Go ("Tempura", t, null, false);
 			tr.ragdoll = Go ("Ragdoll", t, null, false); tr.ash = Go ("Ash", t, null, false);
+			// The ragdoll's parts go back to their pose (PosRot) each time it is shown.
+			Go ("RagdollBody", tr.ragdoll, new Vector3 (0, 1, 0));
+			Go ("RagdollHead", tr.ragdoll, new Vector3 (0, 1.8f, 0));
+			tr.ragdoll.AddComponent<Rigidbody> ();
+			tr.ragdoll.AddComponent<BorrarPendejo> ();
 			tr.modeloGato = Go ("ModeloGato", t);
 			tr.caparazon = Go ("Caparazon", t, null, false);
 			ArmorDeath armor = tr.caparazon.AddComponent<ArmorDeath> ();

@@ -276,7 +276,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float timeScale { get => _timeScale; set => _timeScale = Math.Max (0f, value); }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Debug
@@ -315,7 +314,6 @@ namespace UnityEngine
 			get => dataPath;
 			set { dataPath = value; PlayerPrefs.Unload (); }
 		}
-		public static string loadedLevelName => UnityHost.SceneName;
 		/// <summary>The current scene is destroyed at the end of the frame and the host builds the named one.</summary>
 		public static void LoadLevel (string name) => UnityHost.pendingScene = name;
 	}
@@ -433,7 +431,7 @@ namespace UnityEngine
 			later.Clear ();
 			pendingScene = null;
 			SceneName = null;
-			Time.time = 0; Time.frameCount = 0; Time.timeScale = 1;
+			Time.time = 0; Time.timeScale = 1;
 			Input.touches = new Touch[0];
 			PlayerPrefs.Unload ();
 			Resources.Clear ();
@@ -461,7 +459,6 @@ namespace UnityEngine
 		/// <summary>Runs one frame.</summary>
 		public static void Step ()
 		{
-			Time.frameCount++;
 			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;

@@ -100,7 +100,7 @@ namespace UnityEngine
 			Vector3 dir = direction.normalized;
 			foreach (BoxCollider c in Live ())
 				if (c.gameObject.layer != IgnoreRaycastLayer && c.Intersect (origin, dir, out float t) && t <= maxDistance)
-					hits.Add (new RaycastHit { collider = c, distance = t, point = origin + dir * t });
+					hits.Add (new RaycastHit { collider = c, distance = t });
 			return hits.OrderBy (h => h.distance).ToList ();
 		}
 
