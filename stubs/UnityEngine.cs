@@ -465,9 +465,11 @@ namespace UnityEngine
 			List<Action> now = later; later = new List<Action> ();
 			foreach (Action a in now) Guard (a, "plug-in callback");
 			Physics.Step ();
-			foreach (MonoBehaviour mb in Scripts ())
+			// One snapshot serves every phase: what comes to life during the frame starts on the next.
+			IEnumerable<MonoBehaviour> scripts = Scripts ();
+			foreach (MonoBehaviour mb in scripts)
 				if (Live (mb) && !mb.started) { mb.started = true; Call (mb, "Start"); }
-			foreach (MonoBehaviour mb in Scripts ())
+			foreach (MonoBehaviour mb in scripts)
 				if (Live (mb) && mb.started) {
 					if (mb.update == null) {
 						MethodInfo m = Method (mb.GetType (), "Update");
@@ -476,7 +478,7 @@ namespace UnityEngine
 					Guard (mb.update, mb.GetType ().Name + ".Update");
 				}
 			RunInvokes ();
-			foreach (MonoBehaviour mb in Scripts ())
+			foreach (MonoBehaviour mb in scripts)
 				foreach (Coroutine c in mb.coroutines.ToList ())
 					if (c.resumeAt <= Time.time && mb.coroutines.Contains (c)) Resume (mb, c);
 			DG.Tweening.DOTween.Step ();

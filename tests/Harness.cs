@@ -88,6 +88,10 @@ public abstract class Harness : IDisposable
 		Assert.True (Duel.enabled);
 	}
 
+	/// <summary>A seed whose first draw of 1..100 falls where wanted.</summary>
+	protected static int Seed (Func<int, bool> wanted) =>
+		Enumerable.Range (0, 10000).First (s => { UnityEngine.Random.InitState (s); return wanted (UnityEngine.Random.Range (1, 101)); });
+
 	/// <summary>Waits for a trooper that can be cut and gives its name.</summary>
 	protected static string ReadyTrooper ()
 	{

@@ -225,10 +225,6 @@ public class JobTests : Harness
 		Assert.Equal ("Fase1", UnityHost.SceneName);
 	}
 
-	/// <summary>A seed whose first draw of 1..100 falls where wanted.</summary>
-	protected static int Seed (System.Func<int, bool> wanted) =>
-		Enumerable.Range (0, 10000).First (s => { UnityEngine.Random.InitState (s); return wanted (UnityEngine.Random.Range (1, 101)); });
-
 	[Fact]
 	public void ShopBuildsTheCatalogueSellsForCoinsAndEquips ()
 	{

@@ -156,7 +156,7 @@ public class RuleTests : Harness
 	public void GashaponWeaponPrizesAreAcquiredSavedAndEquipped (int from, int to, Permanent.Modalidad kind)
 	{
 		Run ("load Tienda", "wait 0.1", "load Gashapon", "wait 0.1");
-		int seed = JobTestsSeed (n => n >= from && n <= to);
+		int seed = Seed (n => n >= from && n <= to);
 		Run ("seed " + seed, "click GashaponButton", "wait 12.5");
 		Permanent prize = Serializer.Load<Dictionary<string, Permanent>> ().Values.Single (p => p.acquired && p.modalidad == kind && p.nombre != "slashing4" && p.nombre != "piercing6" && p.nombre != "blunt4");
 		Assert.Equal (prize.nombrePantalla, Text ("WeaponName"));
@@ -165,7 +165,4 @@ public class RuleTests : Harness
 		Assert.Equal (prize.resourceName, PlayerPrefs.GetString ("CurrentWeapon"));
 		Assert.Equal (prize.personaje.ToString (), PlayerPrefs.GetString ("CurrentCharacter"));
 	}
-
-	static int JobTestsSeed (System.Func<int, bool> wanted) =>
-		Enumerable.Range (0, 10000).First (s => { Random.InitState (s); return wanted (Random.Range (1, 101)); });
 }
