@@ -118,16 +118,17 @@ public static class Scenes
 		stages.particulas = new[] { Go ("Agua1", stages.playa, null, false), Go ("Agua2", stages.playa, null, false) };
 
 		// The hero, with the two trigger zones a trooper walks into: the outer one makes it attack,
-		// the inner one kills the hero. They ignore raycasts, so swipes pass through them.
+		// the inner one kills the hero. They ignore raycasts, so swipes pass through them. They stand
+		// at his position, not under him, so that they stay put when he turns toward a kill.
 		GameObject maki = Go ("Maki");
 		Animator makiAnim = maki.AddComponent<Animator> ();
 		maki.AddComponent<BorraVaina> ().vaina = Go ("Vaina", maki);
 		GameObject slash = Go ("SlashEffect", maki, null, false);
-		GameObject attackZone = Go ("AttackZone", maki);
+		GameObject attackZone = Go ("AttackZone", null, maki.transform.position);
 		attackZone.layer = 2;
 		Box (attackZone, new Vector3 (0, 1, 0), new Vector3 (5, 2, 12), true);
 		attackZone.AddComponent<TropperAttack> ();
-		GameObject killZone = Go ("KillZone", maki);
+		GameObject killZone = Go ("KillZone", null, maki.transform.position);
 		killZone.layer = 2;
 		Box (killZone, new Vector3 (0, 1, 0), new Vector3 (1.6f, 2, 12), true);
 		killZone.AddComponent<ColliderToKillMaki> ();
@@ -212,7 +213,7 @@ public static class Scenes
 		Click ("StartButton", menu, ui.StartGameButton);
 		Click ("SettingsButton", menu, ui.SettingButton);
 		Click ("CustomizeButton", menu, ui.CustomizeButton);
-		GameObject customization = Go ("CustomizationPanel", canvas, null, false);
+		GameObject customization = Go ("CustomizationPanel", menu, null, false);
 		GameObject settings = Go ("SettingsUI", canvas, null, false);
 		SettingsUI settingsUI = settings.AddComponent<SettingsUI> ();
 		settingsUI.MenuUI = menu;

@@ -87,6 +87,8 @@ public class GameManager : MonoBehaviour {
 			return;
 		}
 		makiDeath = true;
+		// The dead hero cuts no more; the next run's scene turns swipes on again.
+		SwipeManager.Instance.canSwipe = false;
 		trooperSpawner.StopSpawning ();
 		AnimationManager.Instance.MakiMuerte ();
 		StopMusic ();

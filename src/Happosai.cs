@@ -23,10 +23,11 @@ public class Happosai : MonoBehaviour {
 	void Awake(){
 		myCol = GetComponent<BoxCollider> ();
 		origRot = modeloHappo.transform.localRotation;
+		// In Awake, since a first activation runs OnEnable, and its big head, before Start.
+		ResetHeadScale();
 	}
 
 	void Start () {
-        ResetHeadScale();
 	}
 
 	void OnEnable(){

@@ -33,9 +33,10 @@ public class HoudiniTrooper : MonoBehaviour {
 		myAnim.speed = 0;
 		vfxAnimator = vfxDesaparece.GetComponent<Animator> ();
 		rotVFX = vfxDesaparece.transform.rotation;
+		// In Awake, since a first activation runs OnEnable, and its big head, before Start.
+		ResetHeadScale ();
 	}
 	void Start () {
-		ResetHeadScale ();
 	}
 	
 	// Update is called once per frame

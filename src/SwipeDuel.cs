@@ -136,9 +136,10 @@ public class SwipeDuel : MonoBehaviour {
 		SoundFXManager.Instance.DueloIcon();
 		yield return new WaitForSeconds(tiempoParaSwipe);
 		
-		// notSwiped turns false as soon as a touch begins, so even a touch that has not yet ended
-		// avoids the too-slow result.
-		if (notSwiped) {
+		// A release that has not come by the end of the window is too slow, held touch or not, and
+		// no later release is judged.
+		_canTouch = false;
+		if (canSwipe) {
 			drawTouchFather.SetActive(true);
 			SoundFXManager.Instance.DuelClash();
 			Invoke("TurnOffDrawTouch",.8f);

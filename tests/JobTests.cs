@@ -66,7 +66,11 @@ public class JobTests : Harness
 		Assert.Equal (1, Game.GetMinionScore ());
 		Assert.Equal ("Minions: 1", Text ("MinionScore"));
 		Assert.Equal ("MakiAtaque", Game.maki.GetComponent<Animator> ().state);
+		// The hero has turned toward his kill; the next trooper still reaches him at his side.
 		Until (() => Game.makiDeath, 30);
+		GameObject killer = UnityHost.Objects.First (g => g.tag == "Trooper" && g.activeInHierarchy && System.Math.Abs (g.transform.position.x - Game.maki.transform.position.x) < 1.5f);
+		Run ("swipe " + killer.name);
+		Assert.Equal (1, Game.GetMinionScore ());
 		Run ("wait 2.1");
 		Assert.True (Active ("ResultsUI"));
 	}
@@ -291,6 +295,16 @@ public class JobTests : Harness
 		string trooper = ReadyTrooper ();
 		Run ("swipe " + trooper);
 		Assert.True (Find (trooper).transform.Find ("Tempura").gameObject.activeSelf);
+		// The fork's big heads, on the bosses' first appearance too.
+		PlayerPrefs.SetString ("CurrentWeapon", "piercing_fork_SET2");
+		Menu (3);
+		Game.wave = 3;
+		Run ("click StartButton", "wait 1.5");
+		Defend (() => Active ("Happosai"), 25);
+		Defend (() => Active ("Houdini"), 25);
+		Run ("wait 0.1");
+		Assert.Equal (new Vector3 (2, 2, 2), Find ("HappoHead").transform.localScale);
+		Assert.Equal (new Vector3 (2, 2, 2), Find ("HoudiniHead").transform.localScale);
 	}
 
 	[Fact]

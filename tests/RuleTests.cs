@@ -107,6 +107,20 @@ public class RuleTests : Harness
 	}
 
 	[Fact]
+	public void ADuelTouchHeldThroughItsWindowIsTooSlow ()
+	{
+		ToDuel (true);
+		Until (() => Active ("WaitSign"), 15);
+		Run ("press");
+		int coins = PlayerPrefs.GetInt ("Coins") + (Game.numMoneda = 5);
+		Until (() => Active ("TooSlow"), 15);
+		Run ("release", "wait 4.1");
+		Assert.Equal ("MakiMuerteDuelo", Game.maki.GetComponent<Animator> ().state);
+		Assert.True (Active ("ResultsUI"));
+		Assert.Equal (coins, PlayerPrefs.GetInt ("Coins"));
+	}
+
+	[Fact]
 	public void TrophiesGoByScore ()
 	{
 		var tiers = new (int score, string material, string[] won)[] {
