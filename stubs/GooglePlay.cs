@@ -3,6 +3,8 @@
 // (AndroidMessage) and GoogleAnalytics. No store is reached. Billing connects, and its callbacks
 // come on a later frame as a real service's do; it knows the products asked for and answers UNPAID:
 // nothing is purchased and a purchase fails. Only a test's own call (MarkPurchased) may change that.
+// What a player owns is held on the store's side; the inventory learns it when the products are
+// retrieved, or from a successful purchase.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,27 +69,39 @@ public class AndroidInAppPurchaseManager
 	public static Action<BillingResult> ActionProductPurchased, ActionProductConsumed, ActionBillingSetupFinished, ActionRetrieveProducsFinished;
 	public AndroidInventory inventory = new AndroidInventory ();
 	public bool IsConnectd { get; private set; }
+	// The store's side: the products paid for and not consumed.
+	readonly HashSet<string> owned = new HashSet<string> ();
 
 	public void addProduct (string SKU) => inventory.GetProductDetails (SKU);
 	public void loadStore () => UnityHost.Later (() => { IsConnectd = true; ActionBillingSetupFinished?.Invoke (new BillingResult (true, null)); });
-	public void retrieveProducDetails () => UnityHost.Later (() => ActionRetrieveProducsFinished?.Invoke (new BillingResult (true, null)));
+	public void retrieveProducDetails () => UnityHost.Later (() => {
+		foreach (string sku in owned) AddPurchase (sku);
+		ActionRetrieveProducsFinished?.Invoke (new BillingResult (true, null));
+	});
 
 	/// <summary>Fails (unpaid) unless a test has marked the product purchased.</summary>
 	public void purchase (string SKU)
 	{
 		Debug.Log ("[billing] purchase " + SKU);
-		UnityHost.Later (() => ActionProductPurchased?.Invoke (new BillingResult (inventory.IsProductPurchased (SKU), SKU)));
+		UnityHost.Later (() => {
+			bool paid = owned.Contains (SKU);
+			if (paid) AddPurchase (SKU);
+			ActionProductPurchased?.Invoke (new BillingResult (paid, SKU));
+		});
 	}
 	public void consume (string SKU) => UnityHost.Later (() => {
-		bool owned = inventory.purchases.RemoveAll (p => p.SKU == SKU) > 0;
-		ActionProductConsumed?.Invoke (new BillingResult (owned, SKU));
+		owned.Remove (SKU);
+		bool had = inventory.purchases.RemoveAll (p => p.SKU == SKU) > 0;
+		ActionProductConsumed?.Invoke (new BillingResult (had, SKU));
 	});
 
-	/// <summary>For tests only: the product counts as paid for and owned.</summary>
-	public void MarkPurchased (string SKU)
+	void AddPurchase (string SKU)
 	{
 		if (!inventory.IsProductPurchased (SKU)) inventory.purchases.Add (new GooglePurchaseTemplate { SKU = SKU, originalJson = "{\"productId\":\"" + SKU + "\"}" });
 	}
+
+	/// <summary>For tests only: the store holds the product as paid for and owned.</summary>
+	public void MarkPurchased (string SKU) => owned.Add (SKU);
 
 	internal static void Reset ()
 	{

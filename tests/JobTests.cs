@@ -263,18 +263,25 @@ public class JobTests : Harness
 	public void RestorePurchasesGivesBackWhatTheStoreHoldsAsPaid ()
 	{
 		Run ("load Tienda", "wait 0.5");
-		Menu ();
-		Run ("click SettingsButton", "click RestorePurchasesButton");
+		// A new launch: the billing plug-in knows nothing until the restore connects it.
+		void Restore (params string[] paid)
+		{
+			UnityHost.Reset ();
+			foreach (string sku in paid) AndroidInAppPurchaseManager.instance.MarkPurchased (sku);
+			Menu ();
+			Run ("click SettingsButton", "click RestorePurchasesButton");
+			Assert.True (Active ("RestoringPurchasesPanel"));
+			Run ("wait 0.2");
+			Assert.False (Active ("RestoringPurchasesPanel"));
+		}
+		Restore ();
 		Assert.DoesNotContain (Serializer.Load<Dictionary<string, Permanent>> ().Values, p => p.modalidad == Permanent.Modalidad.Dinero && p.acquired);
-		AndroidInAppPurchaseManager.instance.MarkPurchased ("shiba.foodbundle");
-		AndroidInAppPurchaseManager.instance.MarkPurchased ("shiba.piercingspecial4");
-		Run ("click RestorePurchasesButton");
+		Restore ("shiba.foodbundle", "shiba.piercingspecial4");
 		var catalogue = Serializer.Load<Dictionary<string, Permanent>> ();
 		Assert.True (catalogue ["slashSpecial3"].acquired && catalogue ["piercingSpecial5"].acquired && catalogue ["bluntSpecial3"].acquired);
 		Assert.True (catalogue ["piercingSpecial4"].acquired);
 		Assert.True (PlayerPrefsX.GetBool ("foodBundle"));
 		Assert.Equal (5, catalogue.Values.Count (p => p.modalidad == Permanent.Modalidad.Dinero && !p.acquired));
-		Assert.False (Active ("RestoringPurchasesPanel"));
 	}
 
 	[Fact]
