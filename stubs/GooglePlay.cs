@@ -46,7 +46,7 @@ public class BillingResult
 		isSuccess = ok;
 		response = ok ? 0 : 1;
 		message = ok ? "OK" : "Unpaid";
-		purchase = new GooglePurchaseTemplate { SKU = sku, originalJson = sku == null ? "" : "{\"productId\":\"" + sku + "\"}" };
+		purchase = new GooglePurchaseTemplate { SKU = sku, originalJson = sku == null ? "" : AndroidInventory.Json (sku) };
 	}
 }
 
@@ -55,10 +55,11 @@ public class AndroidInventory
 	public List<GoogleProductTemplate> products = new List<GoogleProductTemplate> ();
 	public List<GooglePurchaseTemplate> purchases = new List<GooglePurchaseTemplate> ();
 	public bool IsProductPurchased (string SKU) => purchases.Any (p => p.SKU == SKU);
+	internal static string Json (string SKU) => "{\"productId\":\"" + SKU + "\"}";
 	public GoogleProductTemplate GetProductDetails (string SKU)
 	{
 		GoogleProductTemplate p = products.FirstOrDefault (x => x.SKU == SKU);
-		if (p == null) products.Add (p = new GoogleProductTemplate { SKU = SKU, title = SKU, price = "US$0.99", originalJson = "{\"productId\":\"" + SKU + "\"}" });
+		if (p == null) products.Add (p = new GoogleProductTemplate { SKU = SKU, title = SKU, price = "US$0.99", originalJson = Json (SKU) });
 		return p;
 	}
 }
@@ -97,7 +98,7 @@ public class AndroidInAppPurchaseManager
 
 	void AddPurchase (string SKU)
 	{
-		if (!inventory.IsProductPurchased (SKU)) inventory.purchases.Add (new GooglePurchaseTemplate { SKU = SKU, originalJson = "{\"productId\":\"" + SKU + "\"}" });
+		if (!inventory.IsProductPurchased (SKU)) inventory.purchases.Add (new GooglePurchaseTemplate { SKU = SKU, originalJson = AndroidInventory.Json (SKU) });
 	}
 
 	/// <summary>For tests only: the store holds the product as paid for and owned.</summary>

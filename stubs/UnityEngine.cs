@@ -496,7 +496,7 @@ namespace UnityEngine
 		internal static void Later (Action a) => later.Add (a);
 
 		static IEnumerable<MonoBehaviour> Scripts () =>
-			objects.Where (g => !g.destroyed && g.inScene).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
+			Objects.SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
 		static bool Live (MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
 
 		static void RunInvokes ()
