@@ -134,6 +134,7 @@ public class SpawnBombas : MonoBehaviour {
 
         bombCamera.SetActive(false);
         transitions.RegresaMinionBombas();
+        UIManager.Instance.PonerBotonPausa();
         foreach (GameObject spawn in spawnPoints)
         {
             spawn.transform.GetChild(0).gameObject.SetActive(false);

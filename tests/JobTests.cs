@@ -103,6 +103,7 @@ public class JobTests : Harness
 		Assert.Equal (2, Game.wave);
 		Assert.True (Find ("InputManager").GetComponent<SwipeManager> ().enabled);
 		Assert.True (Sound.musica.time < 2);
+		Assert.True (Active ("PauseButton"));
 	}
 
 	[Fact]
