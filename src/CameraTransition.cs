@@ -27,8 +27,7 @@ public class CameraTransition : MonoBehaviour {
 	void Start () {
 		makiAnim = maki.GetComponent<Animator>();
 		fov = GetComponent<Camera>().fieldOfView;
-		// All Append calls share this one sequence, so later transitions are queued onto it rather
-		// than run in a new one.
+		// A sequence that has started takes no more steps, so each camera move builds its own.
 		mySequence = DOTween.Sequence();
 		if(!PlayerPrefsX.GetBool("BombsTutorial")){
 			tutBombas=true;
@@ -46,6 +45,7 @@ public class CameraTransition : MonoBehaviour {
 		Vector3 position = new Vector3(cameraArrow.position.x, cameraArrow.position.y, cameraArrow.position.z);
 		Quaternion myRot = new Quaternion(cameraArrow.rotation.x, cameraArrow.rotation.y, cameraArrow.rotation.z, cameraArrow.rotation.w);
 
+		mySequence = DOTween.Sequence();
 		mySequence.Append(transform.DOMove(position,.5f).SetEase(	Ease.InOutSine	))
 			.Join(transform.DOLocalRotate(myRot.eulerAngles,.2f,RotateMode.Fast).SetDelay(.03f).SetEase(	Ease.InQuint	));
 
@@ -125,6 +125,7 @@ public class CameraTransition : MonoBehaviour {
 		Vector3 position = new Vector3(myCamOriginalPos.position.x, myCamOriginalPos.position.y, myCamOriginalPos.position.z);
 		Quaternion myRot = new Quaternion(myCamOriginalPos.rotation.x, myCamOriginalPos.rotation.y, myCamOriginalPos.rotation.z, myCamOriginalPos.rotation.w);
 
+		mySequence = DOTween.Sequence();
 		mySequence.Append(transform.DOMove(position,.5f).SetEase(	Ease.OutQuint	))
 			.Join(transform.DOLocalRotate(myRot.eulerAngles,.3f,RotateMode.Fast).SetEase(	Ease.OutQuint ));
 

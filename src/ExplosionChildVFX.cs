@@ -23,6 +23,7 @@ public class ExplosionChildVFX : MonoBehaviour {
 		myAnim.enabled=false;
 		mySpriteR.sprite = initSprite;
 		mySpriteR.enabled=true;
+		myChild.SetActive(false);
 		// The random 0.1 to 1 s delay staggers the sibling explosions so they do not play in step.
 		Invoke("turnOnAnimator",Random.Range(0.1f, 1f));
 	}

@@ -53,6 +53,13 @@ public class FlashingBomb : MonoBehaviour {
 
     }
 
+    void OnDestroy()
+    {
+        // The texture and the renderer's own copy of its material are not freed with the bomb.
+        Destroy(texture);
+        Destroy(myRenderer.material);
+    }
+
     public void CancelFlashingTexture()
     {
         myRenderer.material.mainTexture = bombTexture;

@@ -58,6 +58,8 @@ public class HoudiniTrooper : MonoBehaviour {
 		timeToKill = Random.Range (2f, 3f);
 		firstSalto = true;
 		vfxDesaparece.SetActive (true);
+		// A red tint still running from a strike that a kill cut short would paint over the white.
+		myMaterial.DOKill ();
 		myMaterial.color = Color.white;
 		Salta();
 	}

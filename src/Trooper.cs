@@ -104,7 +104,8 @@ public class Trooper : MonoBehaviour {
 		GetComponent<BoxCollider> ().enabled = true;
 		readyAttack = false;
 		teleporting = false;
-		CancelInvoke("teleport");
+		CancelInvoke("teleportClockwise");
+		CancelInvoke("teleportCounterClockwise");
 		modeloGato.SetActive (false);
 		StartCoroutine (waitTime ());
 		transform.position = origPos;

@@ -62,9 +62,12 @@ public class TrooperSpawner : MonoBehaviour {
 		spawning = false;
 
 		if (wave >= 3) { //para {wave} alto aparece houdini
-			// Wave 3 gives every 20 s and wave 10 every 6 s; from wave 13 the interval is 0 or
-			// less.
+			// Wave 3 gives every 20 s and wave 10 every 6 s; from wave 12 on it stays at 2 s, since a
+			// repeat of 0 or less is refused.
 			float houdiniR = 20 - (wave - 3) * 2; // dicta en qué momento aparecerá Houdini. Mediante un cálculo.
+			if(houdiniR < 2f){
+				houdiniR = 2f;
+			}
 			InvokeRepeating("SpawnHoudini", houdiniR, houdiniR);
 		}
 		if(wave >= 2){

@@ -166,6 +166,13 @@ namespace DG.Tweening
 			});
 		public static Tweener DOColor (this Material m, Color endValue, float duration) =>
 			DOTween.Add (new Tweener (), m, duration, () => { Color s = m.color; return e => m.color = Color.LerpUnclamped (s, endValue, e); });
+		/// <summary>Kills the material's tweens where they stand.</summary>
+		public static int DOKill (this Material m)
+		{
+			var mine = DOTween.active.Where (t => ReferenceEquals (t.target, m)).ToList ();
+			foreach (Tween t in mine) { t.killed = true; DOTween.active.Remove (t); }
+			return mine.Count;
+		}
 	}
 
 	public static class TweenSettingsExtensions

@@ -159,8 +159,12 @@ namespace UnityEngine
 		public static void print (object message) => Debug.Log (message);
 
 		public void Invoke (string methodName, float time) => invokes.Add ((methodName, Time.time + time, -1f));
-		public void InvokeRepeating (string methodName, float time, float repeatRate) =>
+		public void InvokeRepeating (string methodName, float time, float repeatRate)
+		{
+			// As in Unity, a repeat rate of 0.00001 s or less is refused.
+			if (repeatRate <= 0.00001f) throw new Exception ("Invoke repeat rate has to be larger than 0.00001F");
 			invokes.Add ((methodName, Time.time + time, repeatRate));
+		}
 		public void CancelInvoke () => invokes.Clear ();
 		public void CancelInvoke (string methodName) => invokes.RemoveAll (i => i.method == methodName);
 

@@ -139,6 +139,11 @@ public class JobTests : Harness
 		Assert.Equal ("Ataque", Find ("Houdini").GetComponent<Animator> ().state);
 		Assert.Equal (1f, Find ("Houdini").GetComponent<HoudiniTrooper> ().myMaterial.color.r, 3);
 		Assert.Equal (0f, Find ("Houdini").GetComponent<HoudiniTrooper> ().myMaterial.color.g, 3);
+		// From wave 12 on he comes every 2 s.
+		Menu ();
+		Game.wave = 13;
+		Run ("click StartButton", "wait 1.5");
+		Defend (() => Active ("Houdini"), 5);
 	}
 
 	[Fact]
