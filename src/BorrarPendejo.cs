@@ -31,7 +31,6 @@ public class BorrarPendejo : MonoBehaviour {
 	}
 
 	void AgregaImpulso(){
-		Rigidbody myRb = GetComponent<Rigidbody>();
 		transform.DOLocalMoveX(transform.localPosition.x-2,.2f);
 		transform.DOMoveY(transform.position.y+3,.3f);
 		

@@ -157,7 +157,7 @@ public class Shop : MonoBehaviour {
 				elemento.transform.SetParent (containerTuna);
 				elemento.GetComponent<Image>().sprite= tunaSprite;
 			}
-			Sprite img = (Sprite)Resources.Load<Sprite>("Icono/" + entry.Value.resourceName);
+			Sprite img = Resources.Load<Sprite>("Icono/" + entry.Value.resourceName);
 			elemento.transform.GetChild(2).GetComponent<Image>().sprite = img;
 			panelesList.Add(entry.Value.nombre, elemento.transform.GetChild(2).GetComponent<Image>());
 			if (!entry.Value.acquired) {
