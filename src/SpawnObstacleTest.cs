@@ -94,33 +94,33 @@ public class SpawnObstacleTest : MonoBehaviour {
 		objList.Add (next);
 		numPuntos++;
 
-		// ZZ picks one direction for the whole path. Each diagonal takes two of the 12 values and
+		// One direction is picked for the whole path. Each diagonal takes two of the 12 values and
 		// each straight direction one, so a diagonal comes up 8 times in 12.
-		int ZZ = Random.Range (0, 12);
+		int direction = Random.Range (0, 12);
 		
 		while (next != null) {
-			if (ZZ == 0) {
+			if (direction == 0) {
 				next = next.GetComponent<SpawnPoint> ().findNextLeft ();
 				print ("izquierda");
-			} else if (ZZ == 1) {
+			} else if (direction == 1) {
 				next = next.GetComponent<SpawnPoint> ().findNextRight ();
 				print ("derecha");
-			} else if (ZZ == 10) {
+			} else if (direction == 10) {
 				next = next.GetComponent<SpawnPoint> ().findNextUp ();
 				print ("arriba");
-			} else if (ZZ == 11) {
+			} else if (direction == 11) {
 				next = next.GetComponent<SpawnPoint> ().findNextDown ();
 				print ("abajo");
-			} else if (ZZ == 2 || ZZ == 3) {
+			} else if (direction == 2 || direction == 3) {
 				next = next.GetComponent<SpawnPoint> ().findNextLeftDown ();
 				Debug.Log ("abajoIzquierda");
-			} else if (ZZ == 4 || ZZ == 5) {
+			} else if (direction == 4 || direction == 5) {
 				next = next.GetComponent<SpawnPoint> ().findNextLeftUp ();
 				Debug.Log ("abajoDerecha");
-			} else if (ZZ == 6 || ZZ == 7) {
+			} else if (direction == 6 || direction == 7) {
 				next = next.GetComponent<SpawnPoint> ().findNextRightDown ();
 				Debug.Log ("abajo derecha");
-			} else if (ZZ == 8 || ZZ == 9) {
+			} else if (direction == 8 || direction == 9) {
 				next = next.GetComponent<SpawnPoint> ().findNextRightUp ();
 				Debug.Log ("arriba derecha");
 			}

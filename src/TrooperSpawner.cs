@@ -152,12 +152,12 @@ public class TrooperSpawner : MonoBehaviour {
 		int chosenOne = Random.Range (0, 8);
 		if (!EnemyList [chosenOne].activeSelf) {
 			EnemyList [chosenOne].SetActive (true);
-			Trooper temp = EnemyList[chosenOne].GetComponent<Trooper>();
-			temp.ReStart();
-			temp.SelectType();
-			temp.maxSpeed = maxDifSpeed;
+			Trooper trooper = EnemyList[chosenOne].GetComponent<Trooper>();
+			trooper.ReStart();
+			trooper.SelectType();
+			trooper.maxSpeed = maxDifSpeed;
 			// Speeds range over a band of width 2 below maxDifSpeed, e.g. 1 to 3 at the start.
-			temp.minSpeed = maxDifSpeed - 2;
+			trooper.minSpeed = maxDifSpeed - 2;
 			numberSpawns++;
 			print ("SumaSpawns");
 			spawning = false;
@@ -165,7 +165,7 @@ public class TrooperSpawner : MonoBehaviour {
 
 			// If explosions are playing, a new arrival dies at once.
 			if( ExplosionesVFX.activeSelf){
-				temp.forceKill();
+				trooper.forceKill();
 			}
 		}else{
 			numTries++;
